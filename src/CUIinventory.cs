@@ -7,7 +7,7 @@ namespace game
     public class CUIinventory : MonoBehaviour 
     {
         public static CUIinventory Instance { get; private set; }
-        List<CInventoryUIObject> inventoryUI_list;
+        internal List<CInventoryUIObject> inventoryUI_list;
         public GameObject inventory_panel;
 
         #if !REALY_MOB
