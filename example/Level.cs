@@ -72,6 +72,7 @@ public class Level
 
         farm = create("farm", null, new Vector3(-5f, 10f)).AddComponent<CUniversalObject>();
         farm.config.upgrade_price.income.food = 10;
+        farm.config.upgrade_price.income.wood = 4;
         farm.config.upgrade_price.income.repute = 2;
         farm.config.arr_stage.Add(new CStage { stage_name = "build_stage" });
         farm.config.arr_stage.Add(new CStage { stage_name = "work_stage" });
