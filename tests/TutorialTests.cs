@@ -67,12 +67,13 @@ public class TutorialTests
     {
         level.profile.current_profile.isShowHint = false;
         Level.run(1.2f);
+        Assert.False(image.activeSelf);
         level.inventory.addInventoryObject("apple", 1);
-        Level.run(1.3f);
-        Assert.False(image.activeSelf);
+        Level.run(0.1f);
         level.profile.current_profile.isShowHint = true;
-        Level.run(2f);
-        Assert.False(image.activeSelf);
+        Level.run(1.2f);
+        Assert.True(image.activeSelf);
+        Assert.Equal("Your items are kept here", text);
     }
 
     [Fact]
