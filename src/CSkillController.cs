@@ -197,26 +197,28 @@ namespace game
             CInGameAwards.Instance.addProgress("bonus_ready");
             // Only incomes that are already non-zero are raised, so buildings that give no food
             // stay at zero.
+            List<CResources> _raised = new List<CResources>();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
                 if (_obj.config.upgrade_price.income.food != 0) {
                     _obj.config.upgrade_price.income.food += 5;
+                    _raised.Add(_obj.config.upgrade_price.income);
                 }
                 foreach (CStage _stage in _obj.config.arr_stage) {
                     if (_stage.income.income_res.food != 0) {
                         _stage.income.income_res.food += 5;
+                        _raised.Add(_stage.income.income_res);
                     }
                 }
             }
             yield return new WaitForSeconds(SkillActiveTime[4]);
             playStopSound();
-            // Undoes the +5 by the same non-zero test; an income that went from -5 to 0 while
-            // active is not lowered back.
+            // Undoes the +5 on the incomes that were raised, also one that went from -5 to 0.
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
-                if (_obj.config.upgrade_price.income.food != 0) {
+                if (_raised.Contains(_obj.config.upgrade_price.income)) {
                     _obj.config.upgrade_price.income.food -= 5;
                 }
                 foreach (CStage _stage in _obj.config.arr_stage) {
-                    if (_stage.income.income_res.food != 0) {
+                    if (_raised.Contains(_stage.income.income_res)) {
                         _stage.income.income_res.food -= 5;
                     }
                 }
@@ -226,24 +228,27 @@ namespace game
         IEnumerator SKILL_MORE_RES_WOOD() 
         {
             CInGameAwards.Instance.addProgress("bonus_ready");
+            List<CResources> _raised = new List<CResources>();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
                 if (_obj.config.upgrade_price.income.wood != 0) {
                     _obj.config.upgrade_price.income.wood += 5;
+                    _raised.Add(_obj.config.upgrade_price.income);
                 }
                 foreach (CStage _stage in _obj.config.arr_stage) {
                     if (_stage.income.income_res.wood != 0) {
                         _stage.income.income_res.wood += 5;
+                        _raised.Add(_stage.income.income_res);
                     }
                 }
             }
             yield return new WaitForSeconds(SkillActiveTime[5]);
             playStopSound();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
-                if (_obj.config.upgrade_price.income.wood != 0) {
+                if (_raised.Contains(_obj.config.upgrade_price.income)) {
                     _obj.config.upgrade_price.income.wood -= 5;
                 }
                 foreach (CStage _stage in _obj.config.arr_stage) {
-                    if (_stage.income.income_res.wood != 0) {
+                    if (_raised.Contains(_stage.income.income_res)) {
                         _stage.income.income_res.wood -= 5;
                     }
                 }
@@ -253,24 +258,27 @@ namespace game
         IEnumerator SKILL_MORE_RES_GOLD() 
         {
             CInGameAwards.Instance.addProgress("bonus_ready");
+            List<CResources> _raised = new List<CResources>();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
                 if (_obj.config.upgrade_price.income.gold != 0) {
                     _obj.config.upgrade_price.income.gold += 5;
+                    _raised.Add(_obj.config.upgrade_price.income);
                 }
                 foreach (CStage _stage in _obj.config.arr_stage) {
                     if (_stage.income.income_res.gold != 0) {
                         _stage.income.income_res.gold += 5;
+                        _raised.Add(_stage.income.income_res);
                     }
                 }
             }
             yield return new WaitForSeconds(SkillActiveTime[6]);
             playStopSound();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
-                if (_obj.config.upgrade_price.income.gold != 0) {
+                if (_raised.Contains(_obj.config.upgrade_price.income)) {
                     _obj.config.upgrade_price.income.gold -= 5;
                 }
                 foreach (CStage _stage in _obj.config.arr_stage) {
-                    if (_stage.income.income_res.gold != 0) {
+                    if (_raised.Contains(_stage.income.income_res)) {
                         _stage.income.income_res.gold -= 5;
                     }
                 }
@@ -281,24 +289,27 @@ namespace game
         {
             CInGameAwards.Instance.addProgress("bonus_ready");
             // Repute gets +10 instead of +5; the same value is taken away when the skill ends.
+            List<CResources> _raised = new List<CResources>();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
                 if (_obj.config.upgrade_price.income.repute != 0) {
                     _obj.config.upgrade_price.income.repute += 10;
+                    _raised.Add(_obj.config.upgrade_price.income);
                 }
                 foreach (CStage _stage in _obj.config.arr_stage) {
                     if (_stage.income.income_res.repute != 0) {
                         _stage.income.income_res.repute += 10;
+                        _raised.Add(_stage.income.income_res);
                     }
                 }
             }
             yield return new WaitForSeconds(SkillActiveTime[7]);
             playStopSound();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
-                if (_obj.config.upgrade_price.income.repute != 0) {
+                if (_raised.Contains(_obj.config.upgrade_price.income)) {
                     _obj.config.upgrade_price.income.repute -= 10;
                 }
                 foreach (CStage _stage in _obj.config.arr_stage) {
-                    if (_stage.income.income_res.repute != 0) {
+                    if (_raised.Contains(_stage.income.income_res)) {
                         _stage.income.income_res.repute -= 10;
                     }
                 }

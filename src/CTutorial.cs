@@ -84,19 +84,15 @@ namespace game
                     if (timer < _hint.start_timer) {
                         timer += Time.deltaTime;
                     } else if (hints[current_hint_index].start_object_name != string.Empty) {
-                        // Both checks can succeed in the same frame and call showHint twice, which
-                        // shows the same hint again.
                         if (_hint.start_object_count <= CLevelController.Instance.getObjectCount(_hint.start_object_name, _hint.start_object_stage)) {
                             showHint();
-                        }
-                        if (_hint.start_object_count <= CLevelController.Instance.getInventoryObjectCount(_hint.start_object_name)) {
+                        } else if (_hint.start_object_count <= CLevelController.Instance.getInventoryObjectCount(_hint.start_object_name)) {
                             showHint();
                         }
                     } else {
                         if (_hint.hint_object != null && _hint.hint_object.gameObject.activeSelf) {
                             showHint();
-                        }
-                        if (_hint.hint_transform != null && _hint.hint_transform.gameObject.activeSelf) {
+                        } else if (_hint.hint_transform != null && _hint.hint_transform.gameObject.activeSelf) {
                             showHint();
                         }
                     }
@@ -114,10 +110,7 @@ namespace game
                     if (hints[current_hint_index].finish_object_name != string.Empty) {
                         if (_hint.finish_object_count <= CLevelController.Instance.getObjectCount(_hint.finish_object_name, _hint.finish_object_stage)) {
                             hideHint();
-                        }
-                        // Both checks can succeed in the same frame, and each call to hideHint
-                        // moves one step further.
-                        if (_hint.finish_object_count <= CLevelController.Instance.getInventoryObjectCount(_hint.finish_object_name)) {
+                        } else if (_hint.finish_object_count <= CLevelController.Instance.getInventoryObjectCount(_hint.finish_object_name)) {
                             hideHint();
                         }
                     } else if (_hint.duration >= 0.0f) {

@@ -17,7 +17,9 @@ namespace game
         void OnEnable() 
         {
             Instance = this;
-            inventoryUI_list = new List<CInventoryUIObject>();
+            if (inventoryUI_list == null) {
+                inventoryUI_list = new List<CInventoryUIObject>();
+            }
         }
 
         void Start() 

@@ -57,6 +57,16 @@ public class InventoryTests
         Assert.Equal("4", part<Text>(0, "text").text);
     }
 
+    [Fact]
+    public void itemsStayWhenThePanelIsTurnedOffAndOn()
+    {
+        level.inventory.addInventoryObject("apple", 2);
+        level.inventory.gameObject.SetActive(false);
+        level.inventory.gameObject.SetActive(true);
+        level.inventory.addInventoryObject("apple", 1);
+        Assert.Equal("3", part<Text>(0, "text").text);
+    }
+
     [Theory]
     [InlineData(2f, 908.25f)]
     [InlineData(5f / 4f, 623.2f)]

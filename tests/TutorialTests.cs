@@ -39,6 +39,20 @@ public class TutorialTests
     }
 
     [Fact]
+    public void countsMetOnTheLevelAndInTheInventoryAtOnceMoveOnOneStep()
+    {
+        level.tutorial.hints.Insert(0, new TutorialHint { start_object_name = "farm", start_object_count = 0 });
+        level.tutorial.hints[1].finish_object_count = 0;
+        Level.run(1.2f);
+        Assert.False(image.activeSelf);
+        Level.run(1.3f);
+        Assert.Equal("This farm gives food", text);
+        Level.run(1.3f);
+        Assert.True(image.activeSelf);
+        Assert.Equal("Your items are kept here", text);
+    }
+
+    [Fact]
     public void aHintEndsWhenItsObjectIsGone()
     {
         Level.run(1.2f);
