@@ -61,12 +61,12 @@ namespace game
                 // inactiveSkillSprites must hold one entry per enum value in enum order, not per
                 // shown button.
                 int j = (int)skills[i];
-                CSkillButton skillButton = (CSkillButton)Instantiate(skillButtonPrefrab);
+                CSkillButton skillButton = Instantiate(skillButtonPrefrab);
                 skillButton.transform.SetParent(transform, true);
                 skillButton.transform.localScale = new Vector3(1f, 1f, 1f);
                 skillButton.transform.localPosition = buttonPosition;
                 buttonPosition.x -= distance;
-                skillButton.setParametrs(activeSkillSprites[j], inactiveSkillSprites[j], new SkillDelegate(skillPress), getFuncName(skills[i]), (float)SkillReloadTime[i]); 
+                skillButton.setParametrs(activeSkillSprites[j], inactiveSkillSprites[j], new SkillDelegate(skillPress), getFuncName(skills[i]), SkillReloadTime[i]); 
                 // Remembers where the random resource button sits so the bonus resource can appear
                 // from that spot.
                 if (getFuncName(skills[i]) == "SKILL_RANDOM_RES") {

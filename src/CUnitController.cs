@@ -31,7 +31,7 @@ namespace game
 
         public void addMagickWorker()
         {
-            magick_worker = (CWorker)Instantiate(magick_worker_prefab);
+            magick_worker = Instantiate(magick_worker_prefab);
             workers.Add(magick_worker);
         }
 

@@ -19,12 +19,13 @@ namespace UnityEngine
 
         public static implicit operator bool(Object obj) => obj != null && obj.alive();
 
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            Component component = original as Component;
+            GameObject source = component == null ? original as GameObject : component.gameObject;
             GameObject clone = source.clone(null);
             clone.wake();
-            return original is Component ? clone.components[source.components.IndexOf((Component)original)] : clone;
+            return (T)(component == null ? clone : (Object)clone.components[source.components.IndexOf(component)]);
         }
 
         public static void Destroy(Object obj)
