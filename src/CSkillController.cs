@@ -159,9 +159,8 @@ namespace game
         {
             CInGameAwards.Instance.addProgress("bonus_ready");
             CUnitController.Instance.speedUp(true);
-            // SkillActiveTime is indexed by fixed enum position (0 speed, 1 freeze, 3 worker, 4 to
-            // 7 resources), not by button order.
-            yield return new WaitForSeconds(SkillActiveTime[0]);
+            // SkillActiveTime is indexed by the skill's enum value, not by button order.
+            yield return new WaitForSeconds(SkillActiveTime[(int)E_SKILL_TYPE.E_SKILL_FAST_SPEED]);
             CUnitController.Instance.speedUp(false);
             playStopSound();
         }
@@ -170,7 +169,7 @@ namespace game
         {
             CInGameAwards.Instance.addProgress("bonus_ready");
             StartCoroutine(CLevelTiming.Instance.setFreezePause(true));
-            yield return new WaitForSeconds(SkillActiveTime[1]);
+            yield return new WaitForSeconds(SkillActiveTime[(int)E_SKILL_TYPE.E_SKILL_FREEZE]);
             StartCoroutine(CLevelTiming.Instance.setFreezePause(false));
             playStopSound();
         }
@@ -187,7 +186,7 @@ namespace game
         {
             CInGameAwards.Instance.addProgress("bonus_ready");
             CUnitController.Instance.addMagickWorker();
-            yield return new WaitForSeconds(SkillActiveTime[3]);
+            yield return new WaitForSeconds(SkillActiveTime[(int)E_SKILL_TYPE.E_SKILL_PLUS_WORKER]);
             playStopSound();
             CUnitController.Instance.remMagickWorker();
         }
@@ -210,7 +209,7 @@ namespace game
                     }
                 }
             }
-            yield return new WaitForSeconds(SkillActiveTime[4]);
+            yield return new WaitForSeconds(SkillActiveTime[(int)E_SKILL_TYPE.E_SKILL_MORE_RES_FOOD]);
             playStopSound();
             // Undoes the +5 on the incomes that were raised, also one that went from -5 to 0.
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
@@ -241,7 +240,7 @@ namespace game
                     }
                 }
             }
-            yield return new WaitForSeconds(SkillActiveTime[5]);
+            yield return new WaitForSeconds(SkillActiveTime[(int)E_SKILL_TYPE.E_SKILL_MORE_RES_WOOD]);
             playStopSound();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
                 if (_raised.Contains(_obj.config.upgrade_price.income)) {
@@ -271,7 +270,7 @@ namespace game
                     }
                 }
             }
-            yield return new WaitForSeconds(SkillActiveTime[6]);
+            yield return new WaitForSeconds(SkillActiveTime[(int)E_SKILL_TYPE.E_SKILL_MORE_RES_GOLD]);
             playStopSound();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
                 if (_raised.Contains(_obj.config.upgrade_price.income)) {
@@ -302,7 +301,7 @@ namespace game
                     }
                 }
             }
-            yield return new WaitForSeconds(SkillActiveTime[7]);
+            yield return new WaitForSeconds(SkillActiveTime[(int)E_SKILL_TYPE.E_SKILL_MORE_RES_REPUTE]);
             playStopSound();
             foreach (CUniversalObject _obj in CLevelController.Instance.objects_list) {
                 if (_raised.Contains(_obj.config.upgrade_price.income)) {
