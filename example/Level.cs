@@ -39,7 +39,7 @@ public class Level
 
         GameObject _level = new GameObject("level");
         level = _level.AddComponent<CLevelController>();
-        level.random_res_text = create("random_res_text", null, new Vector3(0f, 0f), typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        level.random_res_text = create("random_res_text", null, Vector3.zero, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         shop_panel = ui("shop_panel", null, new Vector3(300f, 300f), 200f, 200f);
         shop_panel.SetActive(false);
         level.ui_panels.Add(shop_panel);
@@ -83,15 +83,15 @@ public class Level
         CUniversalObject _zone_object = slow_zone.AddComponent<CUniversalObject>();
         _zone_object.config.arr_stage.Add(new CStage { stage_name = "build_stage" });
         _zone_object.config.arr_stage.Add(new CStage { stage_name = "work_stage" });
-        create("slow_zone", slow_zone, new Vector3(0f, 0f), typeof(PolygonCollider2D)).GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-2f, -2f), new Vector2(2f, -2f), new Vector2(2f, 2f), new Vector2(-2f, 2f) };
-        create("ground_image", slow_zone, new Vector3(0f, 0f), typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
+        create("slow_zone", slow_zone, Vector3.zero, typeof(PolygonCollider2D)).GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-2f, -2f), new Vector2(2f, -2f), new Vector2(2f, 2f), new Vector2(-2f, 2f) };
+        create("ground_image", slow_zone, Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
         slow_zone.AddComponent<CSlowEffect>();
 
         GameObject _tower = create("tower", null, new Vector3(20f, 0f));
         tower = _tower.AddComponent<CUniversalObject>();
         tower.is_object_work = true;
         tower.config.arr_stage.Add(new CStage { stage_name = "work_stage", weather = E_WEATHER_TYPE.E_WEATHER_RAIN });
-        create("bullet", _tower, new Vector3(0f, 0f), typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
+        create("bullet", _tower, Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
         _tower.AddComponent<CTower>().bullet_timer = 1f;
         enemy("rain_enemy_1", new Vector3(25f, 5f), E_WEATHER_TYPE.E_WEATHER_RAIN);
         enemy("rain_enemy_2", new Vector3(28f, 5f), E_WEATHER_TYPE.E_WEATHER_RAIN);
@@ -107,8 +107,8 @@ public class Level
     {
         GameObject _bar = ui("skill_bar", null, new Vector3(600f, 40f), 400f, 50f);
         skill_bar = _bar.AddComponent<CSkillController>();
-        skill_bar.startPosition = ui("start_position", _bar, new Vector3(0f, 0f), 0f, 0f);
-        GameObject _button = ui("skill_button", _prefabs, new Vector3(0f, 0f), 40f, 40f);
+        skill_bar.startPosition = ui("start_position", _bar, Vector3.zero, 0f, 0f);
+        GameObject _button = ui("skill_button", _prefabs, Vector3.zero, 40f, 40f);
         _button.AddComponent<Image>();
         skill_bar.skillButtonPrefrab = _button.AddComponent<CSkillButton>();
         skill_bar.distance = 50f;
@@ -131,9 +131,9 @@ public class Level
         for (int i = 0; i < 3; i++) {
             GameObject _slot = ui("slot", _panel, new Vector3(0f, 50f * i), 50f, 50f);
             _slot.AddComponent<Image>();
-            ui("icon", _slot, new Vector3(0f, 0f), 40f, 40f).AddComponent<Image>();
+            ui("icon", _slot, Vector3.zero, 40f, 40f).AddComponent<Image>();
             ui("text", _slot, new Vector3(10f, -10f), 20f, 20f).AddComponent<Text>();
-            create("flash", _slot, new Vector3(0f, 0f), typeof(ParticleSystem));
+            create("flash", _slot, Vector3.zero, typeof(ParticleSystem));
         }
         inventory = new GameObject("inventory").AddComponent<CUIinventory>();
         inventory.inventory_panel = _panel;
@@ -142,9 +142,9 @@ public class Level
 
     void buildTutorial(RectTransform _inventory_panel)
     {
-        GameObject _hint_image = ui("hint_image", null, new Vector3(0f, 0f), 100f, 50f);
+        GameObject _hint_image = ui("hint_image", null, Vector3.zero, 100f, 50f);
         _hint_image.AddComponent<Animator>();
-        ui("text", _hint_image, new Vector3(0f, 0f), 100f, 50f).AddComponent<Text>();
+        ui("text", _hint_image, Vector3.zero, 100f, 50f).AddComponent<Text>();
         _hint_image.SetActive(false);
         tutorial = new GameObject("tutorial").AddComponent<CTutorial>();
         tutorial.hint_image = _hint_image;

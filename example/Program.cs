@@ -74,8 +74,8 @@ Level.mouse(buttons[7].transform.position, true);
 print($"click while charging: {buttons[7].GetComponent<Image>().sprite.name}, {state()}");
 enemies();
 
-Input.mousePosition = new Vector3(0f, 0f);
-level.worker.transform.position = new Vector3(0f, 0f);
+Input.mousePosition = Vector3.zero;
+level.worker.transform.position = Vector3.zero;
 Level.run(Level.frame_time);
 print($"slow zone: worker walks in, speed {level.worker.getSpeed()}; hero inside, speed {level.hero.getSpeed()}");
 level.worker.transform.position = new Vector3(5f, 0f);

@@ -63,7 +63,7 @@ namespace game
                 int j = (int)skills[i];
                 CSkillButton skillButton = Instantiate(skillButtonPrefrab);
                 skillButton.transform.SetParent(transform, true);
-                skillButton.transform.localScale = new Vector3(1f, 1f, 1f);
+                skillButton.transform.localScale = Vector3.one;
                 skillButton.transform.localPosition = buttonPosition;
                 buttonPosition.x -= distance;
                 skillButton.setParametrs(activeSkillSprites[j], inactiveSkillSprites[j], new SkillDelegate(skillPress), getFuncName(skills[i]), SkillReloadTime[i]); 

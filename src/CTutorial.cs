@@ -20,7 +20,7 @@ namespace game
         public CUniversalObject hint_object;
         public RectTransform hint_transform;
         public string hint_text;
-        public Vector3 hint_offset = new Vector3(0.0f, 0.0f, 0.0f);
+        public Vector3 hint_offset = Vector3.zero;
         /// <summary>
         /// A negative duration means the hint never times out; clicking it only hides the image and
         /// does not move to the next step.
