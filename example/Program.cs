@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using game;
 
 // The start: builds the example level, runs its frames with the clicks a player would make, and prints
-// what each job did.
+// what each script did.
 Level level = new Level();
 
 void print(string _text)
