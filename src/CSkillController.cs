@@ -91,9 +91,9 @@ namespace game
         /// The returned name must match a coroutine method name exactly, because skillPress starts
         /// it through StartCoroutine(string); unknown types fall back to speed up.
         /// </summary>
-        string getFuncName(E_SKILL_TYPE SKILL_TYPE) 
+        string getFuncName(E_SKILL_TYPE _skill_type) 
         {
-            switch (SKILL_TYPE) {
+            switch (_skill_type) {
                 case E_SKILL_TYPE.E_SKILL_FAST_SPEED:
                     return "SKILL_SPEED_UP";
                 case E_SKILL_TYPE.E_SKILL_FREEZE:
